@@ -4,7 +4,7 @@ using System.IO.Ports;
 
 namespace netConfig
 {
-    class basic
+    public class basic
     {
        
         public static int checkComPorts(ComboBox combox)

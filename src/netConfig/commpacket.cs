@@ -4,7 +4,7 @@ using System.Text;
 
 namespace netConfig
 {
-    class commpacket
+    public class commpacket
     {
         public static int createNetCommPacket(ref byte[] dst, byte Command, UInt32 fid)
         {
