@@ -66,7 +66,7 @@ namespace fwupgrate
                 }
                 else
                 {
-                    Directory.Delete(dir);//删除文件夹
+                    Directory.Delete(dir, true);//删除文件夹
                 }
 
             }
