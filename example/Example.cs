@@ -33,7 +33,8 @@ namespace Example
             Frame("erase", sub, commpacket.createErasePacket(ref sub));
             for (int offset = 0; offset < fw.Length; offset += 128)
             {
-                Frame("write " + offset, sub, commpacket.createWritePacket(ref sub, offset, fw.Skip(offset).ToArray(), Math.Min(128, fw.Length - offset)));
+                byte[] block = fw.Skip(offset).Take(128).ToArray();
+                Frame("write " + offset, sub, commpacket.createWritePacket(ref sub, offset, block, block.Length));
             }
             Frame("reboot", sub, commpacket.createRebootPacket(ref sub));
 
