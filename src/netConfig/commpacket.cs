@@ -23,14 +23,14 @@ namespace netConfig
             dst[d++] = 0x00;
             dst[d++] = 0x00;
 
-            dst[d++] = (Byte)Command;
+            dst[d++] = Command;
             dst[d++] = (Byte)(fid);
             dst[d++] = (Byte)(fid >> 8);
             dst[d++] = (Byte)(fid >> 16);
             dst[d++] = (Byte)(fid >> 24);
 
-            dst[d++] = (Byte)0xff;
-            dst[d++] = (Byte)0xff;
+            dst[d++] = 0xff;
+            dst[d++] = 0xff;
 
 
             return (int)d;
@@ -55,8 +55,8 @@ namespace netConfig
                 dst[d++] = sub_buf[n];
             }
 
-            dst[d++] = (Byte)0xff;
-            dst[d++] = (Byte)0xff;
+            dst[d++] = 0xff;
+            dst[d++] = 0xff;
 
             dst[4] = (Byte)(d);
             dst[5] = (Byte)(d >> 8);
@@ -177,8 +177,7 @@ namespace netConfig
         public static byte[] get_date_time()
         {
             string yyyymmdd;
-            System.DateTime currentTime = new System.DateTime();
-            currentTime = System.DateTime.Now;
+            System.DateTime currentTime = System.DateTime.Now;
             yyyymmdd = currentTime.ToString("yyyyMMdd0" + Convert.ToString((int)System.DateTime.Now.DayOfWeek) + "HHmmss");
 
             byte[] date = System.Text.Encoding.GetEncoding("gb2312").GetBytes(yyyymmdd);
