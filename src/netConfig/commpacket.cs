@@ -114,11 +114,11 @@ namespace netConfig
         }
 
 
-        public static byte cal_xor(byte[] src, int offset, int len)
+        public static byte cal_xor(byte[] src, int offset, int end)
         {
             int n;
             byte sum = 0;
-            for (n = offset; n < len; ++n)
+            for (n = offset; n < end; ++n)
             {
                 sum ^= src[n];
             }
@@ -139,7 +139,7 @@ namespace netConfig
             dst[d++] = 0xaa;
             dst[d++] = Command;
 
-            //add othe data
+            //add other data
             for (n = 0; n < sublen; ++n)
             {
                 dst[d++] = sub[n];
