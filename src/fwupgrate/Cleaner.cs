@@ -19,7 +19,6 @@ namespace fwupgrate
         /// <param name="suffixname"></param>
         public static void delete(string dir, string suffixname)
         {
-            string[] filenames = Directory.GetFiles(dir);                 //获取指定目录中的所有文件名称，即包括路径
             DirectoryInfo folder = new DirectoryInfo(dir);                 //创建目录文件夹对象
 
              string suffix;

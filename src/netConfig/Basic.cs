@@ -17,11 +17,6 @@ namespace netConfig
             bool isExist;
             sp = new SerialPort();
     
-            ListBox list11 = new ListBox();
-            list11.Size = new System.Drawing.Size(200, 100);
-            list11.Location = new System.Drawing.Point(10, 10);
-            list11.MultiColumn = true;
-
             for (n = 1; n < 99; ++n)
             {
                  name = string.Format("COM{0}", n);
